@@ -1,0 +1,9 @@
+using GameSparks.Core;
+
+namespace GameSparks.Platforms
+{
+	public interface IControlledTimer : IGameSparksTimer
+	{
+		void Update(long ticks);
+	}
+}
