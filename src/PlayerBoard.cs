@@ -65,8 +65,7 @@ public class PlayerBoard : MonoBehaviour
 		while (isPlaying) {
 			TimeSpan t = TimeSpan.FromSeconds (Time.time - startTime);
 			inGameTime = (float)t.TotalSeconds;
-			// Milliseconds run 0 to 999, so D2 prints two or three digits, e.g. 05 or 250.
-			timeText.text = string.Format ("{0:D2}:{1:D2}:{2:D2}", t.Minutes, t.Seconds, t.Milliseconds);
+			timeText.text = string.Format ("{0:D2}:{1:D2}:{2:D3}", t.Minutes, t.Seconds, t.Milliseconds);
 			yield return new WaitForEndOfFrame ();
 		}
 	}
