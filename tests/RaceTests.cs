@@ -34,9 +34,10 @@ public class RaceTests : GameTest
 	static Button Tap(PlayerBoard board, bool right = true)
 	{
 		string next = board.remainNPPassage[0].ToString();
-		while (!board.buttons.Any(b => (b.GetComponentInChildren<Text>().text == next) == right))
+		System.Func<Button, bool> fits = b => (b.GetComponentInChildren<Text>().text == next) == right;
+		while (!board.buttons.Any(fits))
 			board.RefreshButtons();
-		Button button = board.buttons.First(b => (b.GetComponentInChildren<Text>().text == next) == right);
+		Button button = board.buttons.First(fits);
 		Engine.Click(board.gameObject.name + "/GameScene/ButtonPanel/" + button.gameObject.name);
 		return button;
 	}
