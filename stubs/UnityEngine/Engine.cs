@@ -262,7 +262,7 @@ namespace UnityEngine
 			}
 		}
 
-		static IEnumerable<T> Active<T>() { return Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()); }
+		internal static IEnumerable<T> Active<T>() { return Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()); }
 
 		/// <summary>Presses the active, enabled Button whose path ends with name or whose label reads name.</summary>
 		public static void Click(string name)

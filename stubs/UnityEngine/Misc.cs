@@ -80,7 +80,7 @@ namespace UnityEngine
 	{
 		public static Camera main
 		{
-			get { return Engine.Live().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null); }
+			get { return Engine.Active<Camera>().FirstOrDefault(); }
 		}
 	}
 
