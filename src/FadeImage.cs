@@ -25,7 +25,7 @@ public class FadeImage : MonoBehaviour
 			yield return new WaitForSeconds(delay);		
 			float startAlpha = image.color.a;
 			float percentage = 0.0f;
-			while(startAlpha != endAlpha)
+			while(percentage < 1.0f)
 			{
 				percentage += Time.deltaTime * speed;
 				image.color = new Color(1,1,1,Mathf.Lerp(startAlpha,endAlpha,percentage));			

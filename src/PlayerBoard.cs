@@ -179,7 +179,7 @@ public class PlayerBoard : MonoBehaviour
 
 		// When only one character remains, this tap was the last one and the game ends.
 		if (remainNPPassage.Length >= 2) {
-			centerText.text = string.Empty;
+			centerText.text = hintMode ? remainNPPassage [1].ToString () : string.Empty;
 			// This keeps the left text short by dropping its oldest character before new ones are
 			// added.
 			if (leftText.text.Length > 5) {
@@ -214,14 +214,14 @@ public class PlayerBoard : MonoBehaviour
 		// Only the first board listens to the A, S and D keys, which press its first three
 		// buttons.
 		if (playerID == 0) {
-			if (Input.GetKeyDown (KeyCode.A)) {
+			if (Input.GetKeyDown (KeyCode.A) && buttons [0].enabled) {
 				Debug.Log ("TRy down");
 				buttons [0].onClick.Invoke ();
 			}
-			if (Input.GetKeyDown (KeyCode.S)) {
+			if (Input.GetKeyDown (KeyCode.S) && buttons [1].enabled) {
 				buttons [1].onClick.Invoke ();
 			}
-			if (Input.GetKeyDown (KeyCode.D)) {
+			if (Input.GetKeyDown (KeyCode.D) && buttons [2].enabled) {
 				buttons [2].onClick.Invoke ();
 			}
 		}

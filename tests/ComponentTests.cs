@@ -68,6 +68,9 @@ public class ComponentTests : GameTest
 		Assert.InRange(image.color.a, 0.5f, 0.65f);
 		Engine.Wait(1);
 		Assert.Equal(0.2f, image.color.a, 4);
+		image.color = new Color(1, 1, 1, 1);
+		Engine.Wait(1);
+		Assert.Equal(1f, image.color.a);
 	}
 
 	[Fact]

@@ -94,6 +94,7 @@ public class RaceTests : GameTest
 			Tap(board);
 		Assert.Equal("春眠不覺曉，", board.leftText.text);
 		Assert.Equal("15", Text("ScoreText"));
+		Assert.Equal("處", board.centerText.text);
 		Assert.Equal("處聞啼鳥。夜來風雨聲，花落知多少。", board.rightText.text);
 		Assert.Contains(board.buttons, b => b.GetComponentInChildren<Text>().text == "處");
 		Engine.Wait(2);
