@@ -53,7 +53,7 @@ public class GameManager : MonoBehaviour {
 		if (isMultiplayer) {
 			// The second board is a copy of the first, turned 180 degrees so the player across the
 			// shared screen can read it.
-			GameObject secondBoard = (GameObject)GameObject.Instantiate(mainBoard);
+			GameObject secondBoard = GameObject.Instantiate(mainBoard);
 			secondBoard.transform.SetParent (mainBoard.transform.parent);
 			RectTransform rt = secondBoard.GetComponent<RectTransform> ();
 			rt.localScale = Vector3.one;
@@ -108,11 +108,10 @@ public class GameManager : MonoBehaviour {
 	public void SubmitScore(float timeInSecond) {
 		connectingScreen.SetActive (true);
 		Debug.Log ("TrySubmitScore");
-		// This is milliseconds despite the name: 12.345 s becomes 12345, and any fraction of a
-		// millisecond is dropped.
-		int timeInFrame = (int)(timeInSecond * 1000);
+		// 12.345 s becomes 12345, and any fraction of a millisecond is dropped.
+		int timeInMilliseconds = (int)(timeInSecond * 1000);
 		new GameSparks.Api.Requests.LogEventRequest_PostScore()
-			.Set_score(timeInFrame)
+			.Set_score(timeInMilliseconds)
 			.Set_passage(currentTitle)
 			.Send((response) => {
 				connectingScreen.SetActive (false);
