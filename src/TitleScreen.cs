@@ -77,14 +77,13 @@ public class TitleScreen : MonoBehaviour {
             yield return new WaitForSeconds(3);
         }
         new DeviceAuthenticationRequest().SetDisplayName(string.Empty).Send((response) => {
-            bool Badplayer = true;
             if (response.HasErrors) {
                 PromtWindow.Open("無法連接到伺服器，重試中。如果還是無法連接的話，請嘗試重啟遊戲。詳細錯誤：\n" + response.JSONString);
                 Application.LoadLevel(0);
                 return;
             }
 
-            if (response.NewPlayer == Badplayer) {
+            if (response.NewPlayer == true) {
                 OpenAccountSettings();
             }
             else {
@@ -178,7 +177,7 @@ public class TitleScreen : MonoBehaviour {
                     LeaderboardData.instance.AddLeaderboardEntry(score, name, school);
 
                     t = TimeSpan.FromMilliseconds(score);
-                    GameObject entry = Instantiate(lbEntryPrefab) as GameObject;
+                    GameObject entry = Instantiate(lbEntryPrefab);
                     RectTransform entryRT = entry.GetComponent<RectTransform>();
                     entryRT.Find("RankText").GetComponent<Text>().text = (i + 1).ToString();
                     entryRT.Find("EntryName").GetComponent<Text>().text = name;
@@ -229,9 +228,7 @@ public class TitleScreen : MonoBehaviour {
     private string MyEscapeURL(string url)
     {
         // WWW.EscapeURL will convert spaces to '+' which we don't want
-        string initialEncoding = WWW.EscapeURL(url).Replace("+", "%20");
-		
-        return initialEncoding;
+        return WWW.EscapeURL(url).Replace("+", "%20");
     }
     #endregion
 }
