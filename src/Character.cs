@@ -31,7 +31,7 @@ public class Character : MonoBehaviour
 	public void UpdateUI()
 	{
 		// Casting to float matters here: with integer division 90/100 would give 0, not 0.9.
-		healthBar.fillAmount = (float)hp / (float)maxHP;
+		healthBar.fillAmount = (float)hp / maxHP;
 	}
 
 }
