@@ -4,7 +4,7 @@ using UnityEngine.PostProcessing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 15-21: components the levels do not use, each on objects of its own, run frame by frame.</summary>
+/// <summary>Components the levels do not use, each on objects of its own, run frame by frame.</summary>
 public class ComponentTests : GameTest
 {
 	static T Add<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }

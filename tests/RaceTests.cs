@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 8-14: the solo and multiplayer levels as Main builds them, reached from the title.</summary>
+/// <summary>The solo and multiplayer levels as Main builds them, reached from the title.</summary>
 public class RaceTests : GameTest
 {
 	static PlayerBoard Board(string name = "PlayerBoard") { return GameObject.Find(name).GetComponent<PlayerBoard>(); }

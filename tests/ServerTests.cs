@@ -3,7 +3,7 @@ using GameSparks.Api.Requests;
 using GameSparks.Api.Responses;
 using Xunit;
 
-/// <summary>Jobs 22-23: the request classes sent to the server stand-in, their typed answers read back.</summary>
+/// <summary>The request classes sent to the server stand-in, their typed answers read back.</summary>
 public class ServerTests : GameTest
 {
 	static LogEventResponse Log(LogEventRequest_PostScore request)

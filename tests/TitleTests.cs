@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1-7: the title level as Main builds it, played through the host's clicks and typing.</summary>
+/// <summary>The title level as Main builds it, played through the host's clicks and typing.</summary>
 public class TitleTests : GameTest
 {
 	static TitleScreen Title { get { return GameObject.Find("Canvas").GetComponent<TitleScreen>(); } }
